@@ -1,0 +1,4 @@
+/// <summary>
+/// Game type options used by the win screen.
+/// </summary>
+public enum GameType { Shared, Single }

@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class GridTile : MonoBehaviour
+{
+    private enum Direction { Up, Down, Left, Right };
+    /// <summary>
+    /// Player numbers start at 0, so -1 can never belong to a player.
+    /// </summary>
+    private const int NoOwner = -1;
+
+    public GridTile up;
+    public GridTile down;
+    public GridTile left;
+    public GridTile right;
+
+    /// <summary>
+    /// Indexed by player number, so there must be one entry per player.
+    /// </summary>
+    public List<ColorReference> playerColors;
+    public List<ColorReference> highlightColors;
+
+    private int _owner;
+
+    SpriteRenderer s;
+
+    void Start()
+    {
+        _owner = NoOwner;
+        s = GetComponent<SpriteRenderer>();
+    }
+
+    /// <summary>
+    /// Claims this tile, then runs the check and recolor steps in each of the four directions.
+    /// </summary>
+    public void PickTile(int playerNumber)
+    {
+        SetTile(playerNumber);
+
+        if (CheckDirection(playerNumber, Direction.Up))
+        {
+            SetDirection(playerNumber, Direction.Up);
+        }
+        if (CheckDirection(playerNumber, Direction.Down))
+        {
+            SetDirection(playerNumber, Direction.Down);
+        }
+        if (CheckDirection(playerNumber, Direction.Left))
+        {
+            SetDirection(playerNumber, Direction.Left);
+        }
+        if (CheckDirection(playerNumber, Direction.Right))
+        {
+            SetDirection(playerNumber, Direction.Right);
+        }
+    }
+
+    private void SetTile(int playerNumber)
+    {
+        _owner = playerNumber;
+        s.color = playerColors[_owner].Value;
+    }
+
+    /// <summary>
+    /// Follows one direction through rival tiles. It returns true when it reaches this player's
+    /// tile and false when it reaches an unowned one.
+    /// </summary>
+    private bool CheckDirection(int playerNumber, Direction direction)
+    {
+        if (_owner == playerNumber)
+            return true;
+        if (_owner == NoOwner)
+            return false;
+
+        switch (direction)
+        {
+            case Direction.Right:
+                return right.CheckDirection(playerNumber, direction);
+            case Direction.Up:
+                return up.CheckDirection(playerNumber, direction);
+            case Direction.Down:
+                return down.CheckDirection(playerNumber, direction);
+            case Direction.Left:
+                return left.CheckDirection(playerNumber, direction);
+            default:
+                return false;
+        }
+    }
+
+    /// <summary>
+    /// Recolors rival tiles along one direction and stops at this player's tile or at an unowned
+    /// one.
+    /// </summary>
+    private void SetDirection(int playerNumber, Direction direction)
+    {
+        if (_owner == playerNumber)
+            return;
+        if (_owner == NoOwner)
+            return;
+
+        // Claims this tile before moving on, so the recolor spreads outward one tile at a time.
+        SetTile(playerNumber);
+
+        switch (direction)
+        {
+            case Direction.Right:
+                right.SetDirection(playerNumber, direction);
+                break;
+            case Direction.Up:
+                up.SetDirection(playerNumber, direction);
+                break;
+            case Direction.Down:
+                down.SetDirection(playerNumber, direction);
+                break;
+            case Direction.Left:
+                left.SetDirection(playerNumber, direction);
+                break;
+            default:
+                return;
+        }
+    }
+}
