@@ -37,21 +37,21 @@ public class GridTile : MonoBehaviour
     {
         SetTile(playerNumber);
 
-        if (CheckDirection(playerNumber, Direction.Up))
+        if (up && up.CheckDirection(playerNumber, Direction.Up))
         {
-            SetDirection(playerNumber, Direction.Up);
+            up.SetDirection(playerNumber, Direction.Up);
         }
-        if (CheckDirection(playerNumber, Direction.Down))
+        if (down && down.CheckDirection(playerNumber, Direction.Down))
         {
-            SetDirection(playerNumber, Direction.Down);
+            down.SetDirection(playerNumber, Direction.Down);
         }
-        if (CheckDirection(playerNumber, Direction.Left))
+        if (left && left.CheckDirection(playerNumber, Direction.Left))
         {
-            SetDirection(playerNumber, Direction.Left);
+            left.SetDirection(playerNumber, Direction.Left);
         }
-        if (CheckDirection(playerNumber, Direction.Right))
+        if (right && right.CheckDirection(playerNumber, Direction.Right))
         {
-            SetDirection(playerNumber, Direction.Right);
+            right.SetDirection(playerNumber, Direction.Right);
         }
     }
 
@@ -63,7 +63,7 @@ public class GridTile : MonoBehaviour
 
     /// <summary>
     /// Follows one direction through rival tiles. It returns true when it reaches this player's
-    /// tile and false when it reaches an unowned one.
+    /// tile and false when it reaches an unowned one or the board's edge.
     /// </summary>
     private bool CheckDirection(int playerNumber, Direction direction)
     {
@@ -75,13 +75,13 @@ public class GridTile : MonoBehaviour
         switch (direction)
         {
             case Direction.Right:
-                return right.CheckDirection(playerNumber, direction);
+                return right && right.CheckDirection(playerNumber, direction);
             case Direction.Up:
-                return up.CheckDirection(playerNumber, direction);
+                return up && up.CheckDirection(playerNumber, direction);
             case Direction.Down:
-                return down.CheckDirection(playerNumber, direction);
+                return down && down.CheckDirection(playerNumber, direction);
             case Direction.Left:
-                return left.CheckDirection(playerNumber, direction);
+                return left && left.CheckDirection(playerNumber, direction);
             default:
                 return false;
         }

@@ -77,7 +77,7 @@ public class HandLogic : MonoBehaviour
         {
             if(food.CanBeGrabbed())
             {
-                if (targetFood == null || Vector2.Distance(food.transform.position, transform.position) > Vector2.Distance(targetFood.transform.position, transform.position))
+                if (targetFood == null || Vector2.Distance(food.transform.position, transform.position) < Vector2.Distance(targetFood.transform.position, transform.position))
                 {
                     targetFood = food;
                 }

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public abstract class ScoreRecorder
 {
+	protected const int MAX_NUMBER_OF_PLAYERS = 4;
+
 	protected bool _lockResults;
 
 	public delegate void ScoresRecorded();

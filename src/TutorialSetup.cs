@@ -1,4 +1,5 @@
 using UnityEngine;
+using Rewired;
 
 /// <summary>
 /// Fills the tutorial page from the current minigame; it expects a minigame to be set, unlike
@@ -12,6 +13,8 @@ public class TutorialSetup : MonoBehaviour
     public TextRenderer instructionsText;
     public Transform gameHeaderLocation;
 
+    private bool _started;
+
     void Start()
     {
         var minigame = GameInformation.GetCurrentMinigame();
@@ -24,5 +27,19 @@ public class TutorialSetup : MonoBehaviour
         gameTitleText.Display(minigame.displayName);
 
         instructionsText.Display(GameInformation.GetCurrentMinigameInstructions());
+    }
+
+    void Update()
+    {
+        // A joined player's A or Start goes on to the minigame, once.
+        for (int i = 0; i < 4; i++)
+        {
+            Player p = ReInput.players.GetPlayer(i);
+            if (!_started && Players.IsPlayerPlaying(i) && (p.GetButtonDown("A") || p.GetButtonDown("Start")) && Transitioner.Instance.CanTransition())
+            {
+                _started = true;
+                Transitioner.Instance.TransitionToScene(GameInformation.GetCurrentMinigame().sceneName);
+            }
+        }
     }
 }

@@ -1,0 +1,68 @@
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on a clean engine stand-in, with nobody playing and controls on.
+/// </summary>
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        Host.Reset();
+        UnityEngine.Random.InitState(7);
+        Controllers.TurnControlsOn();
+        Players.CurrentNumberOfPlayers = 0;
+        for (int i = 0; i < 4; i++)
+        {
+            var info = Players.GetPlayerInformation(i);
+            info.isPlaying = info.wonLastGame = false;
+            info.wins = 0;
+        }
+    }
+
+    /// <summary>
+    /// A new object holding a new component of type T.
+    /// </summary>
+    protected static T Make<T>(string name = "test") where T : Component, new()
+    {
+        return new GameObject(name).AddComponent<T>();
+    }
+
+    protected static IntReference Int(int value)
+    {
+        var reference = ScriptableObject.CreateInstance<IntReference>();
+        reference.Value = value;
+        return reference;
+    }
+
+    protected static ColorReference ColorRef(Color value)
+    {
+        var reference = ScriptableObject.CreateInstance<ColorReference>();
+        reference.Value = value;
+        return reference;
+    }
+
+    protected static Player Pad(int number) => ReInput.players.GetPlayer(number);
+
+    /// <summary>
+    /// Holds the action for one frame, then lets it go.
+    /// </summary>
+    protected static void Tap(int pad, string action)
+    {
+        Pad(pad).SetButton(action, true);
+        Host.Frame();
+        Pad(pad).SetButton(action, false);
+    }
+
+    protected static void Join(params int[] pads)
+    {
+        foreach (int pad in pads)
+        {
+            Players.GetPlayerInformation(pad).isPlaying = true;
+        }
+        Players.CurrentNumberOfPlayers = pads.Length;
+    }
+}
