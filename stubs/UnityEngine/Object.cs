@@ -103,7 +103,7 @@ namespace UnityEngine
             }
             if (value != null && value.GetType().IsValueType && value.GetType().IsDefined(typeof(SerializableAttribute)))
             {
-                foreach (var field in value.GetType().GetFields())
+                foreach (var field in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 {
                     field.SetValue(value, Remap(field.GetValue(value), map));
                 }
