@@ -208,7 +208,8 @@ namespace UnityEngine
                 {
                     DestroyNow(child.gameObject);
                 }
-                foreach (var component in gameObject.components.ToList())
+                // The transform goes last, so it is still there in the scripts' OnDestroy.
+                foreach (var component in gameObject.components.OrderBy(c => c is Transform).ToList())
                 {
                     DestroyNow(component);
                 }
