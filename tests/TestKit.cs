@@ -1,3 +1,4 @@
+using System.Linq;
 using Rewired;
 using UnityEngine;
 using Xunit;
@@ -65,4 +66,20 @@ public abstract class GameTest
         }
         Players.CurrentNumberOfPlayers = pads.Length;
     }
+
+    // A TextRenderer with a font of lowercase letters, digits, space, '!' and '-'.
+    protected static TextRenderer Text()
+    {
+        var text = Make<TextRenderer>("text");
+        text.fontCharacters = "abcdefghijklmnopqrstuvwxyz0123456789 !-".Select(c =>
+        {
+            var glyph = new GameObject(c.ToString());
+            glyph.AddComponent<FontCharacter>().character = c;
+            return Host.MakePrefab(glyph);
+        }).ToList();
+        return text;
+    }
+
+    // The characters of the glyphs a TextRenderer shows, in order.
+    protected static string Shown(TextRenderer text) => string.Concat(text.GetComponentsInChildren<FontCharacter>().Select(f => f.character));
 }
