@@ -8,10 +8,6 @@ using Xunit;
 /// </summary>
 public class ComponentTests : GameTest
 {
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
-
-    static void Near(Color expected, Color actual) => Near(new Vector3(expected.r, expected.g, expected.b), new Vector3(actual.r, actual.g, actual.b));
-
     static Camera MakeCamera(float x, float y, bool main = false)
     {
         var camera = Make<Camera>("camera");
@@ -20,8 +16,6 @@ public class ComponentTests : GameTest
         camera.tag = main ? "MainCamera" : "Untagged";
         return camera;
     }
-
-    static T Add<T>(Component on) where T : Component, new() => on.gameObject.AddComponent<T>();
 
     [Fact]
     public void CameraFollowsAndZoomsToFitItsTargets()

@@ -12,8 +12,6 @@ public abstract class MinigameTest : GameTest
 {
     protected int roundsEnded;
 
-    protected static T Add<T>(GameObject gameObject) where T : Component, new() => gameObject.AddComponent<T>();
-
     protected static T Child<T>(Component parent, string name = "child") where T : Component, new()
     {
         var child = Make<T>(name);
@@ -47,12 +45,6 @@ public abstract class MinigameTest : GameTest
 
     protected static float Rumble(int pad) => Pad(pad).controllers.Joysticks[0].GetVibration(0);
 
-    protected static void Near(Vector2 expected, Vector2 actual)
-    {
-        Assert.Equal(expected.x, actual.x, 3);
-        Assert.Equal(expected.y, actual.y, 3);
-    }
-
     /// <summary>
     /// Subscribes the recorder to the round's message numbers as MinigameLogic.Start does.
     /// </summary>
@@ -79,24 +71,24 @@ public class ChopCropTests : MinigameTest
         var crop = Make<ChopCropDeath>("crop");
         var g = crop.gameObject;
         var number = crop.playerNumber = Int(player);
-        var animator = Add<Animator>(g);
-        Add<Rigidbody2D>(g);
+        var animator = Add<Animator>(g.transform);
+        Add<Rigidbody2D>(g.transform);
         crop.hitParticles = Fx(crop);
         crop.deadParticles = Fx(crop);
-        crop.bodySprite = Add<SpriteRenderer>(g);
+        crop.bodySprite = Add<SpriteRenderer>(g.transform);
         crop.firstHitSprite = new Sprite();
         crop.secondHitSprite = new Sprite();
-        var dash = Add<ChopCropDash>(g);
+        var dash = Add<ChopCropDash>(g.transform);
         dash.playerNumber = number;
         dash.animator = animator;
         dash.dashParticles = Fx(crop);
         dash.dashReadyParticles = new List<ParticleSystem>();
         dash.dashSoundEffect = Sfx(g);
-        var knife = Add<ChopCropKnifeLogic>(g);
+        var knife = Add<ChopCropKnifeLogic>(g.transform);
         knife.playerNumber = number;
         knife.chopCooldown = 0;
         knife.chopParticles = knife.knifeReadyParticles = Fx(crop);
-        knife.chopAudioSource = Add<AudioSource>(g);
+        knife.chopAudioSource = Add<AudioSource>(g.transform);
         knife.knifeChopAnimator = animator;
         knife.cameraShake = shake;
         var hitbox = Child<ChopCropKnifeHit>(crop, "hitbox");
@@ -158,12 +150,12 @@ public class FishBarrelTests : MinigameTest
         var fish = Make<FishBarrelFishLogic>("fish");
         var g = fish.gameObject;
         fish.playerNumber = Int(0);
-        fish.rb2d = Add<Rigidbody2D>(g);
-        fish.joystickMovement = Add<JoystickMovement>(g);
+        fish.rb2d = Add<Rigidbody2D>(g.transform);
+        fish.joystickMovement = Add<JoystickMovement>(g.transform);
         fish.joystickMovement.playerNumber = fish.playerNumber;
         fish.joystickMovement._movingJoystick = stick;
-        fish.fishAnimator = Add<Animator>(g);
-        fish.caughtAudio = Add<AudioSource>(g);
+        fish.fishAnimator = Add<Animator>(g.transform);
+        fish.caughtAudio = Add<AudioSource>(g.transform);
         fish.imagesTransform = Child<SpriteRenderer>(fish, "images").transform;
         fish.attackCollider = Col(fish);
         fish.fishReporter = reporter;
@@ -174,10 +166,10 @@ public class FishBarrelTests : MinigameTest
     {
         var arm = new GameObject("arm") { tag = "Hand" };
         var hand = Child<FishBarrelHandGrab>(arm.transform, "hand");
-        hand.handSpriteRenderer = hand.armSpriteRenderer = Add<SpriteRenderer>(hand.gameObject);
+        hand.handSpriteRenderer = hand.armSpriteRenderer = Add<SpriteRenderer>(hand);
         hand.handGrabSprite = new Sprite();
         hand.handTransform = hand.transform;
-        hand.handAttackAnimator = Add<Animator>(hand.gameObject);
+        hand.handAttackAnimator = Add<Animator>(hand);
         var chef = Make<FishBarrelAttacks>("chef");
         chef.attackHand = Host.MakePrefab(arm);
         chef.attackAreaLeftSide = At(-2, 0);
@@ -235,11 +227,11 @@ public class EatingTests : MinigameTest
     static HandLogic Hand(Component player)
     {
         var hand = Child<HandLogic>(player, "hand");
-        Add<Rigidbody2D>(hand.gameObject);
-        Add<SpriteRenderer>(hand.gameObject);
+        Add<Rigidbody2D>(hand);
+        Add<SpriteRenderer>(hand);
         hand._speed = 10;
         hand._handClosedSprite = new Sprite();
-        hand._playerAudioSource = Add<AudioSource>(hand.gameObject);
+        hand._playerAudioSource = Add<AudioSource>(hand);
         return hand;
     }
 
@@ -251,12 +243,12 @@ public class EatingTests : MinigameTest
         var mouth = player._mouth = Child<MouthLogic>(player, "mouth");
         mouth.tag = "Mouth";
         mouth.transform.position = new Vector3(0.5f, 0);
-        mouth._mouthAnimator = Add<Animator>(mouth.gameObject);
+        mouth._mouthAnimator = Add<Animator>(mouth);
         mouth._leftCheek = Child<SpriteRenderer>(mouth).transform;
         mouth._rightCheek = Child<SpriteRenderer>(mouth).transform;
         mouth._cheekSizeCurve = Flat(1);
         mouth._chewingSounds = mouth._burpingSounds = new List<AudioClip> { new AudioClip() };
-        mouth._playerAudio = mouth.deathAudioSource = Add<AudioSource>(mouth.gameObject);
+        mouth._playerAudio = mouth.deathAudioSource = Add<AudioSource>(mouth);
         mouth._dropOnExplode = new List<GameObject>();
         mouth._playerObject = player.gameObject;
         mouth.playerNumber = Int(0);
@@ -268,13 +260,13 @@ public class EatingTests : MinigameTest
     {
         var food = Make<FoodLogic>("food");
         food.transform.position = new Vector3(x, 0);
-        Add<Rigidbody2D>(food.gameObject).mass = 10;
+        Add<Rigidbody2D>(food).mass = 10;
         Col(food);
         food._stomachPoints = 40;
         food._chews = 2;
         food._pulseScale = Flat(1);
         food.imageTransform = food.transform;
-        food._foodSpriteRenderer = Add<SpriteRenderer>(food.gameObject);
+        food._foodSpriteRenderer = Add<SpriteRenderer>(food);
         typeof(FoodLogic).GetField("_chewParticles", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(food, chewParticles);
         return food;
     }
@@ -338,18 +330,18 @@ public class FruitTests : MinigameTest
         spike.tag = "Spike";
         spike.hitSound = Sfx(spike.gameObject);
         tree.hazards = new List<GameObject> { Host.MakePrefab(spike.gameObject) };
-        tree.treeAnimator = Add<Animator>(tree.gameObject);
+        tree.treeAnimator = Add<Animator>(tree);
         tree.leafParticles = Fx(tree);
         var basket = Make<FruitCollect>("basket");
         basket.playerNumber = Int(0);
         basket.collectParticles = Fx(basket);
         basket.popSound = Sfx(basket.gameObject);
-        var basketHit = Add<FruitBasketHit>(basket.gameObject);
+        var basketHit = Add<FruitBasketHit>(basket);
         basketHit.playerNumber = basket.playerNumber;
         basketHit.cameraShake = Make<CameraShake>("camera");
         var basketBody = Child<Rigidbody2D>(basket, "fruit pile");
         var fly = Make<FruitFly>("fly");
-        var flyBody = Add<Rigidbody2D>(fly.gameObject);
+        var flyBody = Add<Rigidbody2D>(fly);
         fly.flyArea = fly.flySpeed = new Vector2(4, 4);
         Host.Frame();
 
@@ -384,7 +376,7 @@ public class KneadDoughTests : MinigameTest
     {
         var pin = Make<KneadDoughRollingPinAttack>("pin");
         pin.playerNumber = Int(player);
-        pin.rollingPinAnimator = Add<Animator>(pin.gameObject);
+        pin.rollingPinAnimator = Add<Animator>(pin);
         pin.hitGroundParticles = Fx(pin);
         pin.hitSoundEffect = Sfx(pin.gameObject);
         return pin;
@@ -396,9 +388,9 @@ public class KneadDoughTests : MinigameTest
         Join(0, 1, 2);
         Record(new SoleWinnerScoreRecorder());
         var dough = Make<KneadDoughDoughLogic>("dough");
-        Add<Rigidbody2D>(dough.gameObject);
-        dough.faceAnimator = dough.bodyAnimator = Add<Animator>(dough.gameObject);
-        dough.doughSpriteRenderer = Add<SpriteRenderer>(dough.gameObject);
+        Add<Rigidbody2D>(dough);
+        dough.faceAnimator = dough.bodyAnimator = Add<Animator>(dough);
+        dough.doughSpriteRenderer = Add<SpriteRenderer>(dough);
         var colours = new[] { Color.white, Color.black, new Color(0, 0, 1), Color.white };
         dough.playerColors = colours.Select(ColorRef).ToList();
         dough.playerFadedColors = colours.Select(c => ColorRef(Color.Lerp(c, Color.black, 0.5f))).ToList();
@@ -431,7 +423,7 @@ public class MochiTests : MinigameTest
     {
         var hammer = Make<MochiSwingHammer>("hammer");
         hammer.playerNumber = Int(player);
-        hammer.hammerAnimator = Add<Animator>(hammer.gameObject);
+        hammer.hammerAnimator = Add<Animator>(hammer);
         var head = Child<MochiHammerCollide>(hammer, "head");
         head.hammerLogic = hammer;
         head.collisionParticles = Fx(head);
@@ -468,20 +460,20 @@ public class WheatTests : MinigameTest
         var points = Points();
         var dirt = Make<WheatLogic>("dirt");
         Sprite seed = new Sprite(), wheat = new Sprite();
-        dirt.plantSpriteRenderer = Add<SpriteRenderer>(dirt.gameObject);
+        dirt.plantSpriteRenderer = Add<SpriteRenderer>(dirt);
         dirt.dirtSpriteRenderer = Child<SpriteRenderer>(dirt);
         dirt.seedSprites = new List<Sprite> { seed };
         dirt.sproutSprites = dirt.plantSprites = new List<Sprite> { new Sprite() };
         dirt.wheatSprites = new List<Sprite> { wheat };
-        dirt.wheatAnimator = Add<Animator>(dirt.gameObject);
+        dirt.wheatAnimator = Add<Animator>(dirt);
         dirt.cutParticles = Fx(dirt);
         var field = Make<HexPlacer>("field");
         field.dirtHexPrefab = Host.MakePrefab(dirt.gameObject);
         field.width = field.height = 2;
         var farmer = Make<FarmerLogic>("farmer");
-        var body = Add<Rigidbody2D>(farmer.gameObject);
+        var body = Add<Rigidbody2D>(farmer);
         farmer.playerNumber = Int(0);
-        farmer.farmerAnimator = Add<Animator>(farmer.gameObject);
+        farmer.farmerAnimator = Add<Animator>(farmer);
         farmer.side = FarmerLogic.Side.Right;
         farmer.transform.localScale = new Vector3(-1, 1, 1);
         var scythe = Child<WheatCutController>(farmer, "scythe");
@@ -527,7 +519,7 @@ public class GridTests : MinigameTest
         for (int i = 0; i < 8; i++)
         {
             tiles[i] = Make<GridTile>("tile");
-            Add<SpriteRenderer>(tiles[i].gameObject);
+            Add<SpriteRenderer>(tiles[i]);
             tiles[i].playerColors = colours;
         }
         for (int i = 1; i < 6; i++)

@@ -32,6 +32,12 @@ public abstract class GameTest
         return new GameObject(name).AddComponent<T>();
     }
 
+    protected static T Add<T>(Component on) where T : Component, new() => on.gameObject.AddComponent<T>();
+
+    protected static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
+
+    protected static void Near(Color expected, Color actual) => Near(new Vector3(expected.r, expected.g, expected.b), new Vector3(actual.r, actual.g, actual.b));
+
     protected static IntReference Int(int value)
     {
         var reference = ScriptableObject.CreateInstance<IntReference>();
