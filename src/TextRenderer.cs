@@ -119,8 +119,8 @@ public class TextRenderer : MonoBehaviour {
 				characterLines.Add (new List<GameObject>());
 			}
 			else{
-				// Every other character must have a prefab, or the dictionary lookup throws.
-				characterLines.Last().Add( (GameObject) Instantiate (_characters[c], currentLocation, Quaternion.identity, transform) );
+				// A character with no prefab is drawn with badCharacter.
+				characterLines.Last().Add( (GameObject) Instantiate (_characters.ContainsKey(c) ? _characters[c] : badCharacter, currentLocation, Quaternion.identity, transform) );
 				currentLocation.x += scaledSpacePerCharacter ;
 			}
 		}

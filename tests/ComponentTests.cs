@@ -99,9 +99,11 @@ public class ComponentTests : GameTest
         // The space past two characters starts a line; the one before stays as a glyph.
         Assert.Equal("a@9,20 b@11,20 a@8,18  @10,18 b@12,18 a@9,16 s*@11,16", Shown());
 
-        text.Display("b");
+        // A character the font lacks is drawn with badCharacter, at the advance like any other.
+        text.badCharacter = Glyph('?');
+        text.Display("bé");
         Host.Frame();
-        Assert.Equal("b@10,20", Shown());
+        Assert.Equal("b@9,20 ?@11,20", Shown());
     }
 
     [Fact]
