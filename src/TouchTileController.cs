@@ -43,7 +43,8 @@ public class TouchTileController : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        // Any trigger exit clears the target, whichever collider it came from.
-        touchingTile = null;
+        // Only leaving the target tile clears it.
+        if (collision.GetComponent<GridTile>() == touchingTile)
+            touchingTile = null;
     }
 }

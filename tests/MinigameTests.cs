@@ -536,9 +536,14 @@ public class GridTests : MinigameTest
         pickers[1].playerNumber = Int(1);
         Host.Frame();
 
+        // Each picker enters the next tile before it leaves the last one.
+        var last = new GridTile[2];
         foreach (var (player, tile) in new[] { (1, 0), (1, 1), (1, 3), (1, 6), (0, 5), (0, 7), (0, 2) })
         {
             Touch(pickers[player], tiles[tile]);
+            if (last[player])
+                pickers[player].gameObject.SendMessage("OnTriggerExit2D", Col(last[player]));
+            last[player] = tiles[tile];
             Tap(player, player == 0 ? "LeftBumper" : "RightTrigger");
         }
 
