@@ -176,6 +176,8 @@ public class ComponentTests : GameTest
         Controllers.RumbleController(1, 0.7f, 0.3f);
         Assert.Equal(new[] { 0.7f, 0.7f }, new[] { 0, 1 }.Select(m => Pad(1).controllers.Joysticks[0].GetVibration(m)));
         Assert.Equal(0, Pad(0).controllers.Joysticks[0].GetVibration(0));
+        Host.Run(0.3f);
+        Assert.Equal(0, Pad(1).controllers.Joysticks[0].GetVibration(0));
     }
 
     [Fact]

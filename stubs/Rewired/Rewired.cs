@@ -97,17 +97,18 @@ namespace Rewired
     }
 
     /// <summary>
-    /// A pad with two vibration motors that keeps what was last set on each.
+    /// A pad with two vibration motors that keeps what was last set on each until its duration has
+    /// passed on the host's clock.
     /// </summary>
     public class Joystick
     {
-        internal Dictionary<int, float> _vibration = new Dictionary<int, float>();
+        internal Dictionary<int, (float level, float until)> _vibration = new Dictionary<int, (float, float)>();
 
         public bool supportsVibration => true;
         public int vibrationMotorCount => 2;
 
-        public void SetVibration(int motorIndex, float motorLevel, float duration) => _vibration[motorIndex] = motorLevel;
+        public void SetVibration(int motorIndex, float motorLevel, float duration) => _vibration[motorIndex] = (motorLevel, Time.time + duration);
 
-        public float GetVibration(int motorIndex) => _vibration.TryGetValue(motorIndex, out var level) ? level : 0;
+        public float GetVibration(int motorIndex) => _vibration.TryGetValue(motorIndex, out var v) && Time.time < v.until - 1e-4f ? v.level : 0;
     }
 }
