@@ -148,7 +148,6 @@ public class TextRenderer : MonoBehaviour {
 		}
 
 		Vector3 rot = transform.eulerAngles;
-		rot.z *= 2;
 		transform.eulerAngles = rot;
 	}
 

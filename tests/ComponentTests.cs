@@ -86,6 +86,7 @@ public class ComponentTests : GameTest
         var text = Make<TextRenderer>();
         text.transform.position = new Vector3(10, 20);
         text.transform.localScale = new Vector3(2, 2, 1);
+        text.transform.eulerAngles = new Vector3(0, 0, 10);
         text.fontCharacters = new List<GameObject> { Glyph('a'), Glyph('b'), Glyph(' '), Glyph('s', special: true) };
         text.text = "AB A B\nA`S";
         text.maxCharactersPerLine = 2;
@@ -104,6 +105,8 @@ public class ComponentTests : GameTest
         text.Display("bé");
         Host.Frame();
         Assert.Equal("b@9,20 ?@11,20", Shown());
+        // Displaying again leaves the object's rotation as it was.
+        Assert.Equal(10f, text.transform.eulerAngles.z);
     }
 
     [Fact]
