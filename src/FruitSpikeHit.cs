@@ -14,8 +14,8 @@ public class FruitSpikeHit: MonoBehaviour {
             hitSound.Play();
 
             // shoot fruits everywhere
-            Rigidbody2D[] allRBs = collision.gameObject.GetComponentsInChildren<Rigidbody2D>();
-            // Every rigidbody under the hit object is pushed away from the spike along the first
+            Rigidbody2D[] allRBs = fruitBasketHit.GetComponentsInChildren<Rigidbody2D>();
+            // Every rigidbody under the basket is pushed away from the spike along the first
             // contact point's direction.
             Vector2 hitDirection = collision.contacts[0].point - (Vector2)transform.position;
             foreach (Rigidbody2D rb in allRBs) {
