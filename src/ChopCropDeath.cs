@@ -32,8 +32,8 @@ public class ChopCropDeath : MonoBehaviour
             hitParticles.Play();
             Controllers.RumbleController(playerNumber.Value, 1f, 0.5f);
 
-            // Broadcasts this player's number on message 31 just before destruction.
-            MessageKit<int>.post(31, playerNumber.Value);
+            // Broadcasts this player's number as a loss just before destruction.
+            MessageKit<int>.post(Messages.LoserAcknowledged, playerNumber.Value);
             Destroy(gameObject);
         }
         else

@@ -73,10 +73,10 @@ public class MinigameLogic : MonoBehaviour
 		// Controls stay off through the names and countdown. StartGame turns them back on.
 		Players.ResetWinStatus();
 		Controllers.TurnControlsOff();
-		MessageKit.addObserver(21, HurryUp);
-		MessageKit<int>.addObserver(31, scoreRecorder.RecordLoss);
-		MessageKit<int>.addObserver(30, scoreRecorder.RecordWin);
-		MessageKit<int, int>.addObserver(32, scoreRecorder.RecordScore);
+		MessageKit.addObserver(Messages.StartHinting, HurryUp);
+		MessageKit<int>.addObserver(Messages.LoserAcknowledged, scoreRecorder.RecordLoss);
+		MessageKit<int>.addObserver(Messages.PlayerDie, scoreRecorder.RecordWin);
+		MessageKit<int, int>.addObserver(Messages.AddPoint, scoreRecorder.RecordScore);
 
 		StartCoroutine(SetUpWaitForTransitionInCoroutine());
 	}
@@ -86,10 +86,10 @@ public class MinigameLogic : MonoBehaviour
 		// destroyed object.
 		scoreRecorder.OnScoresRecorded -= MinigameEnd;
 
-		MessageKit.removeObserver(21, HurryUp);
-		MessageKit<int>.removeObserver(31, scoreRecorder.RecordLoss);
-		MessageKit<int>.removeObserver(30, scoreRecorder.RecordWin);
-		MessageKit<int, int>.removeObserver(32, scoreRecorder.RecordScore);
+		MessageKit.removeObserver(Messages.StartHinting, HurryUp);
+		MessageKit<int>.removeObserver(Messages.LoserAcknowledged, scoreRecorder.RecordLoss);
+		MessageKit<int>.removeObserver(Messages.PlayerDie, scoreRecorder.RecordWin);
+		MessageKit<int, int>.removeObserver(Messages.AddPoint, scoreRecorder.RecordScore);
 	}
 
 	void HurryUp()
@@ -183,13 +183,13 @@ public class MinigameLogic : MonoBehaviour
 	}
 	void StartGame()
 	{
-		MessageKit.post(20);
+		MessageKit.post(Messages.AudienceCheer);
 		Controllers.TurnControlsOn();
 		countdownTimer.StartCountdown(GameInformation.GetCurrentMinigame().timer);
 	}
 	void MinigameEnd()
 	{
-		MessageKit.post(22);
+		MessageKit.post(Messages.RoundOver);
 		Controllers.TurnControlsOff();
 
 		// Music is lowered to 0.35 rather than stopped while the result is shown.
