@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 17 to 23: camera, text, colouring, FPS, pads and the small animation helpers.
+/// Camera, text, colouring, FPS, pads and the small animation helpers.
 /// </summary>
 public class ComponentTests : GameTest
 {

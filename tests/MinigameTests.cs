@@ -50,16 +50,16 @@ public abstract class MinigameTest : GameTest
     /// </summary>
     protected void Record(ScoreRecorder recorder)
     {
-        MessageKit<int>.addObserver(31, recorder.RecordLoss);
-        MessageKit<int>.addObserver(30, recorder.RecordWin);
-        MessageKit<int, int>.addObserver(32, recorder.RecordScore);
+        MessageKit<int>.addObserver(Messages.LoserAcknowledged, recorder.RecordLoss);
+        MessageKit<int>.addObserver(Messages.PlayerDie, recorder.RecordWin);
+        MessageKit<int, int>.addObserver(Messages.AddPoint, recorder.RecordScore);
         recorder.OnScoresRecorded += () => roundsEnded++;
     }
 
     protected static List<(int, int)> Points()
     {
         var points = new List<(int, int)>();
-        MessageKit<int, int>.addObserver(32, (player, n) => points.Add((player, n)));
+        MessageKit<int, int>.addObserver(Messages.AddPoint, (player, n) => points.Add((player, n)));
         return points;
     }
 }
@@ -202,7 +202,7 @@ public class FishBarrelTests : MinigameTest
         Near(new Vector2(0.2f, 0), left.rb2d.velocity);
         Near(new Vector2(0, -15.2f), right.rb2d.velocity);
 
-        MessageKit.post(20); // play starts, as MinigameLogic posts it
+        MessageKit.post(Messages.AudienceCheer); // play starts, as MinigameLogic posts it
         var hands = GameObject.FindGameObjectsWithTag("Hand").Select(h => h.GetComponentInChildren<FishBarrelHandGrab>()).ToList();
         Assert.Equal(2, hands.Count);
         Assert.Equal(skin, hands[0].handSpriteRenderer.color);
@@ -345,7 +345,7 @@ public class FruitTests : MinigameTest
         fly.flyArea = fly.flySpeed = new Vector2(4, 4);
         Host.Frame();
 
-        MessageKit.post(20); // play starts, as MinigameLogic posts it
+        MessageKit.post(Messages.AudienceCheer); // play starts, as MinigameLogic posts it
         var dropped = GameObject.FindGameObjectsWithTag("Fruit").Single();
         var hazard = GameObject.FindGameObjectsWithTag("Spike").Single();
         Assert.Equal(new Vector3(0, 5), dropped.transform.position);

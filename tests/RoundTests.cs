@@ -11,7 +11,7 @@ public class RoundTests : GameTest
     Minigame _game;
     int _started, _over;
 
-    // A minigame scene with pads 0 to 2 playing; counts messages 20 and 22.
+    // A minigame scene with pads 0 to 2 playing; counts the starts and ends of play.
     void Round(ScoreRecorderType type, int timer)
     {
         _game = ScriptableObject.CreateInstance<Minigame>();
@@ -45,8 +45,8 @@ public class RoundTests : GameTest
         r.countdownTimer = Make<MinigameCountdownTimer>();
         r.countdownTimer.timerRenderer = Text();
         r.countdownTimer.timerAnimator = Make<Animator>();
-        MessageKit.addObserver(20, () => _started++);
-        MessageKit.addObserver(22, () => _over++);
+        MessageKit.addObserver(Messages.AudienceCheer, () => _started++);
+        MessageKit.addObserver(Messages.RoundOver, () => _over++);
     }
 
     static void Until(System.Func<bool> done)
@@ -91,9 +91,9 @@ public class RoundTests : GameTest
         Assert.Equal(1, _started);
         Assert.Equal("8", Shown(timer.timerRenderer));
 
-        MessageKit<int, int>.post(32, 0, 2);
-        MessageKit<int, int>.post(32, 1, 1);
-        MessageKit<int, int>.post(32, 2, 2);
+        MessageKit<int, int>.post(Messages.AddPoint, 0, 2);
+        MessageKit<int, int>.post(Messages.AddPoint, 1, 1);
+        MessageKit<int, int>.post(Messages.AddPoint, 2, 2);
         Until(() => _round.musicAudioSource.pitch > 1);
         Assert.Equal("3", Shown(timer.timerRenderer));
         Assert.True(_round.musicAudioSource.pitch < 1.1f);
