@@ -8,8 +8,7 @@ public class EveryoneReportsScoreRecorder : ScoreRecorder
 
 	public EveryoneReportsScoreRecorder()
     {
-		// The array is fixed at 4 slots, so MAX_NUMBER_OF_PLAYERS must not exceed 4.
-		_playerPoints = new int[4];
+		_playerPoints = new int[MAX_NUMBER_OF_PLAYERS];
 
 		for(int i = 0; i < MAX_NUMBER_OF_PLAYERS; i++){
 			_playerPoints[i] = 0;

@@ -24,8 +24,7 @@ public class SoleWinnerScoreRecorder : ScoreRecorder
 		// The winner finishes with 0, and every other playing slot among the four finishes with 1.
 		Players.PlayerFinishedMinigame(playerNumber, 0);
 
-		// Assumes player slots 0 to 3.
-		for (int i = 0; i < 4; ++i)
+		for (int i = 0; i < MAX_NUMBER_OF_PLAYERS; ++i)
 			if (i != playerNumber && Players.IsPlayerPlaying(i))
 				Players.PlayerFinishedMinigame(i, 1);
 
