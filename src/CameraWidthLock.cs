@@ -16,7 +16,7 @@ public class CameraWidthLock : MonoBehaviour
         if (_camera.orthographic)
         {
             // With width 16 on a 1920 by 1080 screen the size is 8 times 0.5625, which is 4.5.
-            _camera.orthographicSize = (_width / 2) * ((float)Screen.height / (float)Screen.width);
+            _camera.orthographicSize = (_width / 2) * ((float)Screen.height / Screen.width);
         }
         else
         {

@@ -44,7 +44,7 @@ public class MinigameCountdownTimer : MonoBehaviour {
 
 			// This is posted on every tick from the quarter mark on, not once. With 8 seconds it
 			// fires after 3, 2, 1 and 0 are shown.
-			if( ((float) time ) / fullTime <= .25f){
+			if( time / fullTime <= .25f){
 				MessageKit.post( MessageKitMessages.TimeRunningOut );
 			}
 

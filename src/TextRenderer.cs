@@ -98,7 +98,7 @@ public class TextRenderer : MonoBehaviour {
 				i++;
 				c = text[i];
 
-				characterLines.Last().Add( (GameObject) Instantiate (_specialCharacters[c], currentLocation, Quaternion.identity, transform) );
+				characterLines.Last().Add( Instantiate (_specialCharacters[c], currentLocation, Quaternion.identity, transform) );
 				currentLocation.x += scaledSpacePerCharacter ;
 			}
 			else if( c == '\n' ){
@@ -120,7 +120,7 @@ public class TextRenderer : MonoBehaviour {
 			}
 			else{
 				// A character with no prefab is drawn with badCharacter.
-				characterLines.Last().Add( (GameObject) Instantiate (_characters.ContainsKey(c) ? _characters[c] : badCharacter, currentLocation, Quaternion.identity, transform) );
+				characterLines.Last().Add( Instantiate (_characters.ContainsKey(c) ? _characters[c] : badCharacter, currentLocation, Quaternion.identity, transform) );
 				currentLocation.x += scaledSpacePerCharacter ;
 			}
 		}
@@ -146,9 +146,6 @@ public class TextRenderer : MonoBehaviour {
 
 			}
 		}
-
-		Vector3 rot = transform.eulerAngles;
-		transform.eulerAngles = rot;
 	}
 
 	public void Display (string text){
