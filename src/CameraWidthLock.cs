@@ -11,12 +11,12 @@ public class CameraWidthLock : MonoBehaviour
 
     void Start()
     {
-        var _camera = GetComponent<Camera>();
+        var camera = GetComponent<Camera>();
 
-        if (_camera.orthographic)
+        if (camera.orthographic)
         {
             // With width 16 on a 1920 by 1080 screen the size is 8 times 0.5625, which is 4.5.
-            _camera.orthographicSize = (_width / 2) * ((float)Screen.height / Screen.width);
+            camera.orthographicSize = (_width / 2) * ((float)Screen.height / Screen.width);
         }
         else
         {

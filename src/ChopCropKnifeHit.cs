@@ -6,11 +6,11 @@ public class ChopCropKnifeHit : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision)
     {
-        ChopCropDeath cCD = collision.gameObject.GetComponent<ChopCropDeath>();
-        if (cCD)
+        ChopCropDeath chopCropDeath = collision.gameObject.GetComponent<ChopCropDeath>();
+        if (chopCropDeath)
         {
             // Passes the knife owner's number so that Hit can ignore self-hits.
-            cCD.Hit(playerNumber.Value);
+            chopCropDeath.Hit(playerNumber.Value);
         }
     }
 }

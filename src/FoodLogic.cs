@@ -152,8 +152,8 @@ public class FoodLogic : MonoBehaviour
     /// </summary>
     public void Chew()
     {
-        GameObject chewPartDelete = Instantiate(_chewParticles, transform.position, Quaternion.identity);
-        ParticleSystem ps = chewPartDelete.GetComponent<ParticleSystem>();
+        GameObject chewParticles = Instantiate(_chewParticles, transform.position, Quaternion.identity);
+        ParticleSystem ps = chewParticles.GetComponent<ParticleSystem>();
         if(ps)
         {
             var main = ps.main;

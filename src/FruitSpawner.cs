@@ -59,9 +59,9 @@ public class FruitSpawner: MonoBehaviour {
 
     System.Collections.IEnumerator DropHazardCoroutine() {
         for (;;) {
-            GameObject spawnedFruit = Instantiate(hazards.Random(), GetRandomSpawnLocation(), Quaternion.identity);
+            GameObject spawnedHazard = Instantiate(hazards.Random(), GetRandomSpawnLocation(), Quaternion.identity);
             // Hazards spawn with a random rotation about z.
-            spawnedFruit.transform.eulerAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(0f, 360f));
+            spawnedHazard.transform.eulerAngles = new Vector3(0f, 0f, UnityEngine.Random.Range(0f, 360f));
             yield return new WaitForSeconds(timeBetweenHazards);
         }
     }

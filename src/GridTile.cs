@@ -22,12 +22,12 @@ public class GridTile : MonoBehaviour
 
     private int _owner;
 
-    SpriteRenderer s;
+    SpriteRenderer _spriteRenderer;
 
     void Start()
     {
         _owner = NoOwner;
-        s = GetComponent<SpriteRenderer>();
+        _spriteRenderer = GetComponent<SpriteRenderer>();
     }
 
     /// <summary>
@@ -58,7 +58,7 @@ public class GridTile : MonoBehaviour
     private void SetTile(int playerNumber)
     {
         _owner = playerNumber;
-        s.color = playerColors[_owner].Value;
+        _spriteRenderer.color = playerColors[_owner].Value;
     }
 
     /// <summary>

@@ -69,8 +69,8 @@ public class TitleScreenAnimations : MonoBehaviour
 
     void Update()
     {
-        var averageLeftAxis = Vector2.zero;
-        var averageRightAxis = Vector2.zero;
+        var combinedLeftAxis = Vector2.zero;
+        var combinedRightAxis = Vector2.zero;
         var isTriggerHeld = false;
 
         // Only players 0 to 3 are polled; any of them can drive every effect.
@@ -125,26 +125,26 @@ public class TitleScreenAnimations : MonoBehaviour
 
             // Stick inputs are summed rather than averaged, then clamped to length 1, so several
             // players pushing together cannot exceed one player's full tilt.
-            averageLeftAxis += player.GetAxis2D("LeftStickHorizontal", "LeftStickVertical");
-            averageRightAxis += player.GetAxis2D("RightStickHorizontal", "RightStickVertical");
+            combinedLeftAxis += player.GetAxis2D("LeftStickHorizontal", "LeftStickVertical");
+            combinedRightAxis += player.GetAxis2D("RightStickHorizontal", "RightStickVertical");
         }
 
-        averageLeftAxis = Vector2.ClampMagnitude(averageLeftAxis, 1);
+        combinedLeftAxis = Vector2.ClampMagnitude(combinedLeftAxis, 1);
 
         foreach (var movement in titleLettersMovement)
         {
             // Radius spans 0.2 to 1.2 and speed 0.02 to 0.12 as the clamped stick goes from centre
             // to full.
-            movement.radius = 0.2f + Mathf.Abs(averageLeftAxis.x);
-            movement.speed = 0.02f + Mathf.Abs(averageLeftAxis.y) * 0.1f;
+            movement.radius = 0.2f + Mathf.Abs(combinedLeftAxis.x);
+            movement.speed = 0.02f + Mathf.Abs(combinedLeftAxis.y) * 0.1f;
         }
 
-        averageRightAxis = Vector2.ClampMagnitude(averageRightAxis, 1);
+        combinedRightAxis = Vector2.ClampMagnitude(combinedRightAxis, 1);
 
         // Text moves less than the food, at 0.8 of the offset, which gives a parallax effect; both
         // are set as world positions around the origin.
-        mainTextHolder.position = averageRightAxis * 0.8f;
-        mainFoodTransform.position = averageRightAxis;
+        mainTextHolder.position = combinedRightAxis * 0.8f;
+        mainFoodTransform.position = combinedRightAxis;
 
         // Particles and sound start only on the frame the first trigger goes down and stop only
         // when the last one is released.
